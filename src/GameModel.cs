@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no state or logic of its own.
+/// </summary>
+public class GameModel: MonoBehaviour {
+}

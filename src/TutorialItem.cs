@@ -1,0 +1,36 @@
+using UnityEngine;
+
+public class TutorialItem : MonoBehaviour 
+{
+    private bool playerEntered;
+
+	/// <summary>
+	/// Only the player arms the item; OnTriggerExit2D clears the flag for any collider leaving.
+	/// </summary>
+	void OnTriggerEnter2D(Collider2D coll)
+    {
+        if (coll.tag != "Player")
+            return;
+        playerEntered = true;
+    }
+
+	void OnTriggerExit2D(Collider2D coll)
+	{
+		playerEntered = false;
+	}
+
+	void Update () 
+	{
+
+        // GetKeyDown fires once per press, so holding E counts as a single use.
+        if(playerEntered )
+        {
+            if(Input.GetKeyDown(KeyCode.E))
+            {
+                GameController.getInstance.tutorial.DecreaseUseCount();
+            }
+           
+        }
+
+	}
+}
