@@ -17,6 +17,9 @@ public class LoadTables : MonoBehaviour
 
 	void Start()
     {
+        ResetTextes(language);
+        if(startAfterLoad)
+            GameController.getInstance.ShowStartWindow();
     }
 
     /// <summary>

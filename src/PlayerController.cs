@@ -359,7 +359,7 @@ public class PlayerController : MonoBehaviour
                 gunIndex = 2;
                 break;
         }
-        string sound = string.Empty;
+        string sound = gunParams[gunIndex].fireSound;
         AudioControl.getInstance.PlaySound(sound);
         GameObject obj = (GameObject)Instantiate(gunParams[gunIndex].bulletPrefab);
         obj.transform.position = gunParams[gunIndex].gunFirePoint.position;

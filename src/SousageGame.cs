@@ -20,7 +20,7 @@ public class SousageGame : MonoBehaviour
         if(sousage.anchoredPosition.x > 0f)
         {
             AchievmentsController.getInstance.UnlockAchievement(Achievement.ach_mlg);
-            GameController.getInstance.InvokeWithBetweenScreens("Final");
+            GameController.getInstance.InvokeWithBetweenScreens("Final", string.Empty);
             return;
         }
 
