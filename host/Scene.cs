@@ -113,7 +113,8 @@ public static partial class Scene
 			a.music = Add<AudioSource>(gcObject);
 			a.sounds = Add<AudioSource>(gcObject);
 			a.clips = typeof(SoundsNamesList).GetFields().Concat(typeof(SoundtracksNamesList).GetFields())
-				.Select(f => new AudioClip { name = (string)f.GetValue(null) }).ToArray();
+				.Select(f => (string)f.GetValue(null)).Concat(tables.localization.text.Split('\n').Where(l => l.StartsWith("rip_")).Select(l => l.Split(';')[0]))
+				.Append("Telrador - Mad 1").Select(n => new AudioClip { name = n }).ToArray();
 		});
 		Add<AchievmentsController>(gcObject);
 		Add<CustomCursor>(gcObject, c =>

@@ -8,7 +8,7 @@ using Xunit;
 /// <summary>Plays the host's scene 0 through its command interface and returns the transcript.</summary>
 public static class Session
 {
-	static readonly string prefs = Path.Combine(Path.GetTempPath(), "game-tests-prefs.txt");
+	static readonly string prefs = Path.Combine(Path.GetTempPath(), $"game-tests-prefs-{Environment.ProcessId}.txt");
 
 	/// <summary>A run that starts with no save.</summary>
 	public static string Fresh(params string[] commands)
@@ -35,4 +35,21 @@ public static class Session
 	}
 
 	public static GameController Game => GameController.getInstance;
+}
+
+public static class Talk
+{
+	/// <summary>In a new run, opens NPC line id, answers it as a player types, and returns the NPC line that answers.</summary>
+	public static int Reply(int id, string answer, string biography = "")
+	{
+		Session.Fresh();
+		Session.Game.biography = biography;
+		var dialogue = Session.Game.dialogue;
+		dialogue.StartDialogue(id);
+		for (int i = 0; i < 100 && dialogue.inputField.readOnly; i++) Host.Run("wait 0.1");
+		Host.Run("type " + answer);
+		Host.Run("press Return");
+		for (int i = 0; i < 100 && dialogue.npcSpeech.id == id; i++) Host.Run("wait 0.1");
+		return dialogue.npcSpeech.id;
+	}
 }
