@@ -252,7 +252,8 @@ public static partial class Scene
 		});
 
 		var between = Go("betweenScreens", r, active: false);
-		gc.betweenScreens = new BetweenScreens { betweenScreens = between, shadowing = Add<Image>(between), chapter = Label("chapter", between.transform) };
+		gc.betweenScreens = new BetweenScreens { betweenScreens = between, shadowing = Add<Image>(between), chapter = Label("chapter", r) };
+		gc.betweenScreens.chapter.gameObject.SetActive(false);
 
 		gc.pauseScreen = Go("pauseScreen", r, active: false);
 		Label("paused", gc.pauseScreen.transform, "paused");
@@ -294,7 +295,7 @@ public static partial class Scene
 	static void BuildDialogue(Transform r)
 	{
 		var go = Go("dialogue", r, active: false);
-		var d = gc.dialogue = Add<Dialogue>(go, x => { x.textSpeed = 0.01f; x.hintsCount = 3; });
+		var d = gc.dialogue = Add<Dialogue>(go, x => { x.textSpeed = 0.01f; x.hintsCount = 3; x.npcSpeech = new NPCSpeech(); });
 		GameObject Message(string name)
 		{
 			var m = Go(name, prefabs.transform, active: false);
