@@ -6,7 +6,29 @@ public static partial class Scene
 	static void BuildNewNewYork(Transform r)
 	{
 		gc.newNewYork = Go("newNewYork", r, active: false);
-		gc.radioactiveRiver = Add<RadioactiveRiver>(Go("radioactiveRiver", r, active: false));
-		gc.corndogWan = Add<Animator>(Go("corndog van", gc.newNewYork.transform), a => a.enabled = false);
+		var n = gc.newNewYork.transform;
+		Floor(n, -10, 10);
+		gc.corndogWan = Add<Animator>(Go("corndog van", n, 4), a => a.enabled = false);
+		Zone("Hovan", n, -4, 2, "StartDialogueWithHovan");
+		Zone("companion talk", n, 0, 2, "StartDialogueCompanionNNY");
+		Zone("corndog van zone", n, 4, 2, "StartCorndgogWanAnimation");
+		void Way(string name, float x, string method, string chapter)
+		{
+			var z = Zone(name, n, x, 1, "InvokeWithBetweenScreensPar", false);
+			z.withBetweenScreens = true; z.methodWithBetweenScreen = method; z.chapterName = chapter;
+		}
+		Way("way out", -9.5f, "StartRoadToBarFromNNY", "chapter_12");
+		Way("river entrance", 9.5f, "StartRadioactiveRiver", "chapter_11");
+
+		var river = Go("radioactiveRiver", r, active: false);
+		Floor(river.transform, -9.5f, 9.5f);
+		var screens = new GameObject[3];
+		for (int i = 0; i < 3; i++) screens[i] = Go("river screen " + (i + 1), river.transform, active: i == 0);
+		var shit = Go("shit", screens[1].transform, 3, 0.2f);
+		Add<Rigidbody2D>(shit);
+		Box(shit, 0.4f, 0.4f);
+		Add<Shit>(shit);
+		var pile = Animated(Zone("pile", screens[2].transform, 6, 2, "PickGame").gameObject, "shit_pile", "shit_pile_empty");
+		gc.radioactiveRiver = Add<RadioactiveRiver>(river, rr => { rr.screens = screens; rr.leftSide = -8.8f; rr.rightSide = 8.8f; rr.pile = pile; });
 	}
 }
