@@ -261,10 +261,10 @@ public static partial class Scene
 		Button("Exit", gc.pauseScreen.transform, gc.ExitGame, "exit");
 
 		gc.map = Go("map", r, active: false);
-		gc.mitinoMark = Button("mitinoMark", gc.map.transform, gc.StartRoadToMitino);
-		gc.newNewYorkMark = Button("newNewYorkMark", gc.map.transform, gc.StartRoadToNewNewYork);
+		gc.mitinoMark = Button("mitinoMark", gc.map.transform, gc.StartRoadToMitino, "chapter_4");
+		gc.newNewYorkMark = Button("newNewYorkMark", gc.map.transform, gc.StartRoadToNewNewYork, "chapter_9");
 		gc.newNewYorkMark.SetActive(false);
-		gc.skolkovoMark = Button("skolkovoMark", gc.map.transform, gc.StartRoadToSkolkovo);
+		gc.skolkovoMark = Button("skolkovoMark", gc.map.transform, gc.StartRoadToSkolkovo, "chapter_14");
 		gc.skolkovoMark.SetActive(false);
 		gc.barMark = Go("barMark", gc.map.transform);
 

@@ -1,14 +1,13 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
-/// The road between places: roadParts are tiled roadPartLength apart from startX in the direction
-/// of travel (more are cloned from the first when needed), the thugs are spread along it, and the
-/// arrival method runs once when the player has walked length units.
+/// The road between places: the road parts are laid from startX in the direction of travel, the thugs
+/// spread along it, and the arrival runs once the player has walked length units. The level moves so
+/// that the player stays at x 0, where bullets and punches work.
 /// </summary>
 public class LevelGenerator : MonoBehaviour {
 
-	public List<GameObject> roadParts;
+	public RoadPart[] roadParts;
 	public float roadPartLength = 10;
 	public float startX;
 	public Thug[] thugs;
@@ -16,6 +15,8 @@ public class LevelGenerator : MonoBehaviour {
 	public int pubExitLength = 10;
 	public GameObject vault;
 
+	// Arrival methods in GoingTo order; nothing passes toSanFran.
+	static readonly string[] arrivals = { "CompleteRun", "StartMitino", "StartBarAfterMitino", "StartNNY", "StartBarAfterNNY", "StartSkolkovo", "", "OpenMap" };
 	int dir;
 	int length;
 	GoingTo goingTo;
@@ -28,22 +29,15 @@ public class LevelGenerator : MonoBehaviour {
 		this.goingTo = goingTo;
 		arrived = false;
 
-		// One piece behind the start, the rest until past the end.
-		int count = (int)(length / roadPartLength) + 3;
-		for (int i = 0; i < count || i < roadParts.Count; i++) {
-			if (i == roadParts.Count) {
-				roadParts.Add(Instantiate(roadParts[0]));
-				roadParts[i].transform.parent = transform;
-			}
+		for (int i = 0; i < roadParts.Length; i++) {
 			roadParts[i].transform.localPosition = new Vector3(startX + dir * (i - 1) * roadPartLength, 0, 0);
-			roadParts[i].SetActive(i < count);
+			roadParts[i].RandomizeRoad();
 		}
-
 		for (int i = 0; i < thugs.Length; i++) {
 			// A dead thug is disabled; Reset brings it back.
 			if (!thugs[i].enabled)
 				thugs[i].Reset(thugHealth);
-			thugs[i].transform.position = transform.position + new Vector3(startX + dir * length * (i + 1f) / (thugs.Length + 1), 0, 0);
+			thugs[i].transform.localPosition = new Vector3(startX + dir * length * (i + 1f) / (thugs.Length + 1), 0, 0);
 		}
 
 		GameController.getInstance.SetPlayer(transform, startX);
@@ -69,33 +63,11 @@ public class LevelGenerator : MonoBehaviour {
 	}
 
 	void Update() {
-		if (GameController.getInstance.paused || arrived ||
-			dir * (GameController.getInstance.player.transform.localPosition.x - startX) < length)
+		Transform player = GameController.getInstance.player.transform;
+		transform.position -= new Vector3(player.position.x, 0, 0);
+		if (arrived || dir * (player.localPosition.x - startX) < length)
 			return;
-
 		arrived = true;
-		switch (goingTo) {
-		case GoingTo.toBarFromChallenge:
-			GameController.getInstance.CompleteRun();
-			break;
-		case GoingTo.toMitino:
-			GameController.getInstance.StartMitino();
-			break;
-		case GoingTo.toBarFromMitino:
-			GameController.getInstance.StartBarAfterMitino();
-			break;
-		case GoingTo.toNNY:
-			GameController.getInstance.StartNNY();
-			break;
-		case GoingTo.toBarFromNNY:
-			GameController.getInstance.StartBarAfterNNY();
-			break;
-		case GoingTo.toSkolkovo:
-			GameController.getInstance.StartSkolkovo();
-			break;
-		case GoingTo.toMap:
-			GameController.getInstance.OpenMap();
-			break;
-		}
+		GameController.getInstance.SendMessage(arrivals[(int)goingTo]);
 	}
 }
