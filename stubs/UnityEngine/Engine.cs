@@ -18,7 +18,7 @@ namespace UnityEngine
 		public static bool quit;
 		public static int frame;
 		static float fixedAcc;
-		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+		static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 
 		public static void RegisterScene(int index, Action build) => scenes[index] = build;
 
@@ -98,14 +98,14 @@ namespace UnityEngine
 
 		internal static MethodInfo Find(Type t, string name, int args = -1)
 		{
-			if (methods.TryGetValue((t, name), out var found) && args < 0) return found;
+			if (methods.TryGetValue((t, name, args), out var found)) return found;
 			for (Type s = t; s != null && s != typeof(MonoBehaviour) && s != typeof(Behaviour); s = s.BaseType)
 			{
-				var m = s.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+				found = s.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
 					.FirstOrDefault(x => x.Name == name && (args < 0 ? x.GetParameters().Length <= 1 : x.GetParameters().Length == args));
-				if (m != null) return args < 0 ? methods[(t, name)] = m : m;
+				if (found != null) break;
 			}
-			return args < 0 ? methods[(t, name)] = null : null;
+			return methods[(t, name, args)] = found;
 		}
 
 		/// <summary>Calls a game method by name, as Unity does, printing what it throws.</summary>
@@ -134,11 +134,12 @@ namespace UnityEngine
 			{
 				if (!o.activeInHierarchy) break;
 				foreach (var m in o.components.OfType<MonoBehaviour>().ToList())
-					if (!m.destroyed && Find(m.GetType(), method, value == null ? 0 : 1) is MethodInfo)
-					{
-						any = true;
-						if (value == null) Call(m, method); else Call(m, method, value);
-					}
+				{
+					bool one = value != null && Find(m.GetType(), method, 1) != null;
+					if (m.destroyed || !one && Find(m.GetType(), method, 0) == null) continue;
+					any = true;
+					if (one) Call(m, method, value); else Call(m, method);
+				}
 			}
 			if (!any) Debug.LogError($"SendMessage {method} has no receiver!");
 		}
