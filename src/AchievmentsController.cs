@@ -50,7 +50,8 @@ using UnityEngine;
             new Achievement_t(Achievement.ach_chickenmobile, string.Empty, string.Empty),
             new Achievement_t(Achievement.ach_classic, string.Empty, string.Empty),
             new Achievement_t(Achievement.ach_mlg, string.Empty, string.Empty),
-            new Achievement_t(Achievement.ach_pill, string.Empty, string.Empty)
+            new Achievement_t(Achievement.ach_pill, string.Empty, string.Empty),
+            new Achievement_t(Achievement.ach_boxer, string.Empty, string.Empty)
         };
 
         // Callbacks
