@@ -132,7 +132,7 @@ public static partial class Scene
 		Add<SaveLoad>(gcObject);
 		var camera = Go("Main Camera", r, 0, 1);
 		Add<Camera>(camera);
-		Add<CameraController>(camera, c => { c.target = gc.player.transform; c.min = -100; c.max = 100; });
+		Add<CameraController>(camera, c => { c.target = gc.player.transform; c.min = -3; c.max = 3; });
 
 		BuildChallenge(r);
 		BuildRunBarMap(r);
