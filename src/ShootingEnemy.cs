@@ -27,7 +27,7 @@ public class ShootingEnemy : MonoBehaviour
             projectile.transform.rotation = gun.rotation;
             projectile.transform.position = gun.position;
             projectile.transform.localScale = Vector3.one;
-            // Projectiles join the shooter's parent, so they are destroyed with that level copy.
+            // Projectiles join the shooter's parent; snipers stand outside the level copies, so a restart keeps them.
             projectile.transform.parent = transform.parent;
             projectile.SetActive(true);
         }
