@@ -27,7 +27,7 @@ public class ShootingEnemy : MonoBehaviour
             projectile.transform.rotation = gun.rotation;
             projectile.transform.position = gun.position;
             projectile.transform.localScale = Vector3.one;
-            // Projectiles join the shooter's parent; snipers stand outside the level copies, so a restart keeps them.
+            // Projectiles join the shooter's parent, so they are destroyed with that level copy.
             projectile.transform.parent = transform.parent;
             projectile.SetActive(true);
         }
