@@ -14,6 +14,7 @@ public static class Session
 	public static string Fresh(params string[] commands)
 	{
 		File.Delete(prefs);
+		Steamworks.SteamUserStats.ResetAllStats(true);
 		return Again(commands);
 	}
 
