@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -9,31 +7,14 @@ public class MitinoPrisonTests
 {
 	static readonly string[] ToThug = { "wait 2", "type no", "press Return", "wait 8", "type nothing", "press Return", "wait 4" };
 
-	static string From(string checkPoint, string companion, params string[] commands)
-	{
-		Session.Fresh();
-		PlayerPrefs.SetString("chck", checkPoint);
-		PlayerPrefs.SetString("prf", companion);
-		PlayerPrefs.Save();
-		return Session.Again(new[] { "click Continue", "wait 4" }.Concat(commands).ToArray());
-	}
 
 	static GameController Game => Session.Game;
 
-	static string Run(params string[] commands)
-	{
-		var output = new StringWriter();
-		var console = Console.Out;
-		Console.SetOut(output);
-		try { foreach (var c in commands) Host.Run(c); }
-		finally { Console.SetOut(console); }
-		return output.ToString();
-	}
 
 	[Fact]
 	public void MitinoThePoliceThePrisonWaitedOutAndTheRoadBackToTheBar()
 	{
-		var log = From("mitino", "kate", new[] { "screen", "hold D 2", "press E", "wait 4" }.Concat(ToThug)
+		var log = Session.From("mitino", "kate", new[] { "screen", "hold D 2", "press E", "wait 4" }.Concat(ToThug)
 			.Concat(new[] { "wait 110", "screen", "hold A 4.5", "press E", "wait 3" }).ToArray());
 		Assert.Contains("music: RADIOACTIVE RIVER", log);
 		Assert.Contains("text: Policeman / You're under arrest. Anything to say?", log);
@@ -46,7 +27,7 @@ public class MitinoPrisonTests
 		Assert.True(Game.runLevel.gameObject.activeSelf && !Game.mitino.activeSelf && !Game.prison.gameObject.activeSelf);
 		Assert.Equal(Game.runLevel.transform, Game.companion.transform.parent);
 		Assert.Equal(-1, Game.player.sprite.scale.x);
-		Run("hold A 18", "wait 1");
+		Session.Run("hold A 18", "wait 1");
 		Assert.Equal(CheckPoint.bar2, Game.checkPoint);
 		Assert.Equal(174, Game.dialogue.npcSpeech.id);
 	}
@@ -54,7 +35,7 @@ public class MitinoPrisonTests
 	[Fact]
 	public void BarAfterMitinoTheBackRoomAndNewNewYorkOpens()
 	{
-		var log = From("bar2", "kate", "wait 10", "screen", "hold D 1.3", "press E", "wait 4", "screen");
+		var log = Session.From("bar2", "kate", "wait 10", "screen", "hold D 1.3", "press E", "wait 4", "screen");
 		Assert.Contains("text: Barman / Come into the back room.", log);
 		Assert.Contains("text: Barman / We can talk here.", log);
 		Assert.Contains("text: Kate / What a dump.", log);
@@ -66,7 +47,7 @@ public class MitinoPrisonTests
 		Assert.True(Game.newNewYorkMark.activeSelf);
 		foreach (var (prefix, line) in new[] { ("trap", 179), ("asian", 181) })
 		{
-			From("bar2", prefix, "wait 10");
+			Session.From("bar2", prefix, "wait 10");
 			Assert.Equal(line, Game.dialogue.npcSpeech.id);
 		}
 	}
@@ -74,8 +55,8 @@ public class MitinoPrisonTests
 	[Fact]
 	public void PrisonTalkDeaths()
 	{
-		Assert.Contains("music: rip_prison_1", From("prison", "kate", "wait 2", "type a bribe", "press Return", "wait 6", "screen"));
-		var log = From("prison", "kate", "wait 2", "type no", "press Return", "wait 8", "type my sausage", "press Return", "wait 6", "screen");
+		Assert.Contains("music: rip_prison_1", Session.From("prison", "kate", "wait 2", "type a bribe", "press Return", "wait 6", "screen"));
+		var log = Session.From("prison", "kate", "wait 2", "type no", "press Return", "wait 8", "type my sausage", "press Return", "wait 6", "screen");
 		Assert.Contains("music: rip_prison_2", log);
 		Assert.Contains("Achievment 'ach_greben' unlocked!", log);
 	}
@@ -83,22 +64,22 @@ public class MitinoPrisonTests
 	[Fact]
 	public void TheTimerAndThugPhrasesStartOnlyAfterTheCellmateTalk()
 	{
-		From("prison", "kate", "wait 2", "type no", "press Return", "wait 8", "wait 120");
+		Session.From("prison", "kate", "wait 2", "type no", "press Return", "wait 8", "wait 120");
 		Assert.Equal(114, Game.dialogue.npcSpeech.id);
 		Assert.False(Game.prison.enabled);
-		Run("type nothing", "press Return", "wait 4");
+		Session.Run("type nothing", "press Return", "wait 4");
 		Assert.True(Game.prison.enabled);
 		Assert.Equal(117, Game.dialogue.npcSpeech.id);
-		Run("wait 10");
+		Session.Run("wait 10");
 		Assert.Equal(117, Game.dialogue.npcSpeech.id);
-		Run("wait 5");
+		Session.Run("wait 5");
 		Assert.Contains(Game.dialogue.npcSpeech.id, new[] { 118, 119 });
 	}
 
 	[Fact]
 	public void BeatingTheThugGivesOneSpeechThenListedQuestionsUntilTwoRightAnswers()
 	{
-		var log = From("prison", "kate", ToThug.Concat(new[] { "hold D 0.3" })
+		var log = Session.From("prison", "kate", ToThug.Concat(new[] { "hold D 0.3" })
 			.Concat(Enumerable.Repeat(new[] { "press Return", "wait 0.6" }, 5).SelectMany(c => c)).ToArray());
 		Assert.Equal(0, Game.prison.thug.health);
 		Assert.Contains("Achievment 'ach_arestant' unlocked!", log);
@@ -106,16 +87,16 @@ public class MitinoPrisonTests
 		var asked = new List<int>();
 		foreach (var right in new[] { true, false, true })
 		{
-			for (int i = 0; i < 20 && Game.dialogue.inputField.readOnly; i++) Run("wait 0.5");
+			for (int i = 0; i < 20 && Game.dialogue.inputField.readOnly; i++) Session.Run("wait 0.5");
 			int id = Game.dialogue.npcSpeech.id;
 			asked.Add(id);
-			log = Run("type " + ((id == 120) == right ? "4" : "6"), "press Return", "wait 3");
+			log = Session.Run("type " + ((id == 120) == right ? "4" : "6"), "press Return", "wait 3");
 			if (asked.Count < 3) Assert.True(Game.prison.gameObject.activeSelf);
 		}
 		Assert.All(asked, id => Assert.Contains(id, new[] { 120, 121 }));
 		Assert.Equal(2, Game.prison.rightAnswers);
 		Assert.Contains("Achievment 'ach_erudite' unlocked!", log);
-		Assert.Contains("text: Policeman / Smart one. You're free.", Run("wait 5", "screen"));
+		Assert.Contains("text: Policeman / Smart one. You're free.", Session.Run("wait 5", "screen"));
 		Assert.True(Game.mitino.activeSelf && !Game.prison.gameObject.activeSelf);
 		Assert.True(Game.companion.gameObject.activeSelf);
 	}

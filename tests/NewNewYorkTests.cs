@@ -4,14 +4,7 @@ using Xunit;
 
 public class NewNewYorkTests
 {
-	static string From(string checkPoint, params string[] commands)
-	{
-		Session.Fresh();
-		PlayerPrefs.SetString("chck", checkPoint);
-		PlayerPrefs.SetString("prf", "kate");
-		PlayerPrefs.Save();
-		return Session.Again(new[] { "click Continue", "wait 4" }.Concat(commands).ToArray());
-	}
+	static string From(string checkPoint, params string[] commands) => Session.From(checkPoint, "kate", commands);
 
 	static GameController Game => Session.Game;
 

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -11,16 +9,6 @@ public class PlatformerTests
 	static Transform Level => Area.transform.Cast<Transform>().Single(t => t.name.StartsWith("level"));
 	static int Shots(string log) => log.Split('\n').Count(l => l.Trim() == "FUCK");
 
-	/// <summary>More commands in the live session; returns their transcript.</summary>
-	static string Run(params string[] commands)
-	{
-		var output = new StringWriter();
-		var console = Console.Out;
-		Console.SetOut(output);
-		try { foreach (var c in commands) Host.Run(c); }
-		finally { Console.SetOut(console); }
-		return output.ToString();
-	}
 
 	[Fact]
 	public void BothLevelsPlayTheRiderIsCarriedAndDeathRestartsTheLevel()
@@ -32,16 +20,16 @@ public class PlatformerTests
 		var platform = Level.Cast<Transform>().Single(t => t.name == "falling platform");
 		Assert.Equal(platform, Player.transform.parent);
 		Assert.True(platform.GetComponent<Animator>().bools["onBoard"]);
-		Run("hold D 1.5");
+		Session.Run("hold D 1.5");
 		Assert.Null(Player.transform.parent);
 		Assert.False(platform.GetComponent<Animator>().bools["onBoard"]);
 
-		Run("click level 2");
+		Session.Run("click level 2");
 		var first = Player;
 		Assert.Equal("level 2", Level.name);
 		Assert.True(Player.autoRun);
 		Assert.All(Area.snipers, s => Assert.Equal(Player.transform, s.player));
-		log = Run("wait 8", "screen");
+		log = Session.Run("wait 8", "screen");
 		Assert.Contains("rip text: You died.", log);
 		Assert.True(Session.Game.deaths >= 1);
 		Assert.Equal("level 2", Level.name);
@@ -65,9 +53,9 @@ public class PlatformerTests
 		{
 			Time.timeScale = 0;
 			tk2dUITime.Init();
-			Run("wait 0.3");
+			Session.Run("wait 0.3");
 			Assert.True(ui.IsPlaying("spin"));
-			Run("wait 0.3");
+			Session.Run("wait 0.3");
 			Assert.False(ui.IsPlaying("spin"));
 			Assert.True(game.IsPlaying("spin"));
 		}
@@ -90,13 +78,13 @@ public class PlatformerTests
 		Session.Fresh("wait 0.1", "click Platformer", "click level 1");
 		Player.health = 1000;
 		var turret = Level.GetComponentInChildren<Turret>().transform;
-		Assert.Equal(new[] { 3, 3, 0 }, new[] { "wait 3", "wait 1.5", "wait 1.5" }.Select(c => Shots(Run(c))));
+		Assert.Equal(new[] { 3, 3, 0 }, new[] { "wait 3", "wait 1.5", "wait 1.5" }.Select(c => Shots(Session.Run(c))));
 		var toPlayer = Player.transform.position - turret.position;
 		Assert.True(turret.right.x * toPlayer.x + turret.right.y * toPlayer.y < 0);
 
 		int bullets() => Engine.objects.Count(o => o.GetComponent<LineMove>() != null);
 		int before = bullets();
-		Assert.True(Shots(Run("wait 40")) > 25);
+		Assert.True(Shots(Session.Run("wait 40")) > 25);
 		Assert.Equal(before, bullets());
 	}
 
@@ -107,9 +95,9 @@ public class PlatformerTests
 		Player.health = 1000;
 		int shots() => Area.transform.Cast<Transform>().Count(t => t.name == "sniper bullet");
 		Assert.Equal(2, shots());
-		Run("wait 4.5");
+		Session.Run("wait 4.5");
 		Assert.Equal(2, shots());
-		Run("wait 0.5");
+		Session.Run("wait 0.5");
 		Assert.Equal(4, shots());
 		foreach (var b in Area.transform.Cast<Transform>().Where(t => t.name == "sniper bullet").TakeLast(2))
 			Assert.True(b.right.x * (Player.transform.position.x - b.position.x) > 0);
@@ -124,7 +112,7 @@ public class PlatformerTests
 		for (int n = 1; n <= 50; n++)
 		{
 			p.position = new Vector3(5.5f, p.position.y, p.position.z);
-			Run("");
+			Session.Run("");
 			Assert.Equal(n < 50 ? -5 : 5.5f, p.position.x, 1);
 		}
 	}
@@ -137,14 +125,14 @@ public class PlatformerTests
 		{
 			Time.timeScale = 0;
 			tk2dUITime.Init();
-			Run("wait 0.2");
+			Session.Run("wait 0.2");
 			tk2dUITime.Update();
 			Assert.Equal(1f / 15, tk2dUITime.deltaTime, 0.004f);
-			Run("");
+			Session.Run("");
 			tk2dUITime.Update();
 			Assert.Equal(1f / 30, tk2dUITime.deltaTime, 0.004f);
 			Time.timeScale = 0.5f;
-			Run("");
+			Session.Run("");
 			tk2dUITime.Update();
 			Assert.Equal(1f / 30, tk2dUITime.deltaTime, 0.004f);
 		}

@@ -6,11 +6,7 @@ public class PlayerTests
 {
 	static PlayerController ContinueAtMitino()
 	{
-		Session.Fresh();
-		Session.Game.checkPoint = CheckPoint.mitino;
-		SaveLoad.getInstance.Save();
-		PlayerPrefs.Save();
-		Session.Again("click Continue", "wait 5");
+		Session.From("mitino", "", "wait 1");
 		return Session.Game.player;
 	}
 

@@ -10,11 +10,7 @@ public class RunBarMapTests
 
 	static string Bar(string answers, params string[] commands)
 	{
-		Session.Fresh();
-		PlayerPrefs.SetString("chck", "bar1");
-		PlayerPrefs.Save();
-		Steamworks.SteamUserStats.ResetAllStats(true);
-		return Session.Again(new[] { "click Continue", "wait 7" }.Concat(answers.Split('|').SelectMany(a => new[] { "type " + a, "press Return", "wait 8" })).Concat(commands).ToArray());
+		return Session.From("bar1", "", new[] { "wait 3" }.Concat(answers.Split('|').SelectMany(a => new[] { "type " + a, "press Return", "wait 8" })).Concat(commands).ToArray());
 	}
 
 	static string Companion(string prefix, params string[] commands) =>
@@ -152,11 +148,7 @@ public class RunBarMapTests
 	[Fact]
 	public void TheMapShowsOnlyTheMarksTheStoryOpened()
 	{
-		Session.Fresh();
-		PlayerPrefs.SetString("chck", "bar3");
-		PlayerPrefs.SetString("prf", "kate");
-		PlayerPrefs.Save();
-		var log = Session.Again("click Continue", "wait 12", "hold A 1.7", "wait 6", "hold A 3.5", "screen", "click skolkovoMark", "wait 1.5", "screen");
+		var log = Session.From("bar3", "kate", "wait 8", "hold A 1.7", "wait 6", "hold A 3.5", "screen", "click skolkovoMark", "wait 1.5", "screen");
 		Assert.Contains("skolkovoMark label: Chapter 14. The road to Skolkovo", log);
 		Assert.DoesNotContain("mitinoMark label", log);
 		Assert.Contains("chapter: Chapter 14. The road to Skolkovo", log);

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -31,6 +32,27 @@ public static class Session
 			foreach (var c in commands) Host.Run(c);
 			PlayerPrefs.Save();
 		}
+		finally { Console.SetOut(console); }
+		return output.ToString();
+	}
+
+	/// <summary>A new run from a save at this checkpoint with this companion: Continue, then the commands.</summary>
+	public static string From(string checkPoint, string companion, params string[] commands)
+	{
+		Fresh();
+		PlayerPrefs.SetString("chck", checkPoint);
+		PlayerPrefs.SetString("prf", companion);
+		PlayerPrefs.Save();
+		return Again(new[] { "click Continue", "wait 4" }.Concat(commands).ToArray());
+	}
+
+	/// <summary>More commands in the live run; returns their transcript.</summary>
+	public static string Run(params string[] commands)
+	{
+		var output = new StringWriter();
+		var console = Console.Out;
+		Console.SetOut(output);
+		try { foreach (var c in commands) Host.Run(c); }
 		finally { Console.SetOut(console); }
 		return output.ToString();
 	}

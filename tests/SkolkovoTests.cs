@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -8,22 +7,8 @@ public class SkolkovoTests
 {
 	static Skolkovo S => Session.Game.skolkovo;
 
-	static string Continue(string checkpoint, params string[] commands)
-	{
-		Session.Fresh();
-		Steamworks.SteamUserStats.ResetAllStats(true);
-		File.WriteAllText(PlayerPrefs.file, $"chck={checkpoint}\nprf=kate\n");
-		return Session.Again(new[] { "click Continue", "wait 5" }.Concat(commands).ToArray());
-	}
+	static string Continue(string checkpoint, params string[] commands) => Session.From(checkpoint, "kate", new[] { "wait 1" }.Concat(commands).ToArray());
 
-	static string Play(params string[] commands)
-	{
-		var console = Console.Out;
-		var w = new StringWriter();
-		Console.SetOut(w);
-		try { foreach (var c in commands) Host.Run(c); } finally { Console.SetOut(console); }
-		return w.ToString();
-	}
 
 	// Reads the obstacles ahead of the car: dodges to the other lane (or drives into it), jumps barriers.
 	static string Drive(bool dodge, Func<bool> until, string key = "")
@@ -39,7 +24,7 @@ public class SkolkovoTests
 			if ((barrier || !dodge) && gap > 0 && gap < 0.65f) c = "press Space" + key;
 			else if (!barrier && gap < 6 && low == dodge && car.position.y < 2.1f) c = $"hold W{key} 0.3";
 			else if (!barrier && gap < 6 && low != dodge && car.position.y > 1.7f) c = $"hold S{key} 0.3";
-			log += Play(c);
+			log += Session.Run(c);
 		}
 		return log;
 	}
@@ -52,16 +37,16 @@ public class SkolkovoTests
 		var boss = S.bossFight;
 		var p = Session.Game.player.transform;
 		bool Near(float d) => boss.minibots.Concat(boss.bullets).Any(m => m.gameObject.activeSelf && m.transform.position.x - p.position.x is var x && x > 0 && x < d);
-		while (p.position.x < 2.3f) Play(Near(3.5f) ? "press Space" : "hold D 0.05");
-		for (int h = boss.health, i = 0; i < 20 && boss.health == h; i++) Play("press Return");
+		while (p.position.x < 2.3f) Session.Run(Near(3.5f) ? "press Space" : "hold D 0.05");
+		for (int h = boss.health, i = 0; i < 20 && boss.health == h; i++) Session.Run("press Return");
 		Assert.True(boss.hitReaction.activeSelf);
 		for (int i = 0; i < 300 && boss.health > 0; i++)
-			log += Play(Near(3.5f) ? "press Space" : Near(5) ? "wait 0.05" : "press Return");
-		log += Play("wait 1.5", "hold A 5", "press E", "wait 3", "screen");
+			log += Session.Run(Near(3.5f) ? "press Space" : Near(5) ? "wait 0.05" : "press Return");
+		log += Session.Run("wait 1.5", "hold A 5", "press E", "wait 3", "screen");
 		Assert.Contains("Achievment 'ach_win_todder' unlocked!", log);
 		Assert.False(boss.enabled || boss.GetComponent<PolygonCollider2D>().enabled || boss.transform.GetChild(0).GetComponent<PolygonCollider2D>().enabled);
 		Assert.Contains("Nothing on the table.", log);
-		Play("hold D 6", "press E", "wait 5");
+		Session.Run("hold D 6", "press E", "wait 5");
 		Assert.True(S.skolkovoRooms.rooms[0].activeSelf);
 	}
 
@@ -74,24 +59,24 @@ public class SkolkovoTests
 		var k = S.skolkovoRooms;
 		int Room() => Enumerable.Range(0, 4).Single(i => k.rooms[i].activeSelf);
 		Assert.Equal(0, Room());
-		Play("hold D 4.9");
+		Session.Run("hold D 4.9");
 		Assert.Equal(1, Room());
-		Play("hold D 0.6", "wait 1.275");
-		for (int i = 0; i < 7; i++) Play("hold D 0.65", "wait 0.325");
+		Session.Run("hold D 0.6", "wait 1.275");
+		for (int i = 0; i < 7; i++) Session.Run("hold D 0.65", "wait 0.325");
 		Assert.Equal(2, Room());
-		Play("wait 0.3", "hold D 4.6");
+		Session.Run("wait 0.3", "hold D 4.6");
 		Assert.Equal(3, Room());
 		Assert.Equal(4, Session.Game.player.health);
-		Play("hold D 2.2", "wait 0.5", "press E", "wait 4", "type hi", "press Return", "wait 5");
+		Session.Run("hold D 2.2", "wait 0.5", "press E", "wait 4", "type hi", "press Return", "wait 5");
 		float x = k.leftLaser.transform.localPosition.x;
 		Assert.True(k.buttonPressed.activeSelf && x > -7.5f && !k.lasersStopped);
-		log = Play("type hello", "press Return", "wait 4", "screen");
+		log = Session.Run("type hello", "press Return", "wait 4", "screen");
 		Assert.Contains("Lasers off.", log);
 		Assert.True(k.lasersStopped && !k.leftLaser.GetComponent<Collider2D>().enabled && !k.rightLaser.GetComponent<Collider2D>().enabled);
 		x = k.leftLaser.transform.localPosition.x;
-		Play("wait 1");
+		Session.Run("wait 1");
 		Assert.Equal(x, k.leftLaser.transform.localPosition.x);
-		log = Play("hold D 3", "hold D 5");
+		log = Session.Run("hold D 3", "hold D 5");
 		Assert.Contains("Achievment 'ach_laser_show' unlocked!", log);
 		Assert.True(S.player.gameObject.activeInHierarchy && S.enabled);
 		Assert.Equal(CheckPoint.skolkovoRoad, Session.Game.checkPoint);
@@ -104,7 +89,7 @@ public class SkolkovoTests
 		var car = S.player.position;
 		Assert.True(car.x >= -8.4f && car.x < -8f && car.y > 2.5f && car.y <= 2.8f);
 		Assert.Equal(150, S.roadObjects.Count);
-		var log = Drive(true, () => false) + Play("wait 2", "screen", "wait 4", "screen");
+		var log = Drive(true, () => false) + Session.Run("wait 2", "screen", "wait 4", "screen");
 		Assert.False(S.destroyed);
 		Assert.Contains("chapter: Chapter 17. Vladivostok", log);
 		Assert.Contains("Vladivostok. There is a letter here.", log);
@@ -129,12 +114,12 @@ public class SkolkovoTests
 		var lit = new int[3];
 		for (int i = 0; i < 3; i++)
 		{
-			Play("wait 1");
+			Session.Run("wait 1");
 			lit[i] = Array.FindIndex(groups, g => g.All(l => l.gameObject.activeSelf));
 			Assert.Single(groups, g => g.Any(l => l.gameObject.activeSelf));
 		}
 		Assert.Equal(3, lit.Distinct().Count());
-		Play("hold D 0.9", "wait 3");
+		Session.Run("hold D 0.9", "wait 3");
 		Assert.True(Session.Game.player.health < 4);
 	}
 
@@ -155,12 +140,12 @@ public class SkolkovoTests
 	{
 		Continue("skolkovoRoad");
 		Drive(true, () => S.player.position.x >= 8.2f, "+D");
-		while (!S.destroyed) Play("hold D 0.01");
+		while (!S.destroyed) Session.Run("hold D 0.01");
 		float crash = Time.time;
 		Assert.InRange(S.player.position.x, 8.2f, 8.4f);
-		while (!Session.Game.ripScreen.gameObject.activeSelf) Play("wait 0.01");
+		while (!Session.Game.ripScreen.gameObject.activeSelf) Session.Run("wait 0.01");
 		Assert.InRange(Time.time - crash, 2.9f, 3.1f);
-		var log = Play("wait 5", "screen");
+		var log = Session.Run("wait 5", "screen");
 		Assert.Equal(1, Session.Game.deaths);
 		Assert.Contains("rip text: You died.", log);
 		Assert.DoesNotContain("Chapter 17", log);
