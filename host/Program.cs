@@ -103,6 +103,8 @@ public static class Host
 		var player = GameController.getInstance.player;
 		if (player.gameObject.activeInHierarchy)
 			Console.WriteLine($"player at {player.transform.position} in {player.transform.parent?.name}, health {player.health}");
+		var enemies = Engine.objects.Where(o => o.activeInHierarchy && o.CompareTag("Enemy")).Select(o => $"{o.name} at {o.transform.position.x:0.0}");
+		if (enemies.Any()) Console.WriteLine("enemies: " + string.Join(", ", enemies));
 		var music = AudioControl.getInstance.music;
 		Console.WriteLine("music: " + (music.isPlaying ? music.clip.name : "none") + ", cursor: " + Cursor.texture?.name);
 		var sounds = AudioControl.getInstance.sounds;

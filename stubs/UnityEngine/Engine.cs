@@ -36,10 +36,10 @@ namespace UnityEngine
 		{
 			Input.Next(held, mouse ?? new bool[3], typed);
 			frame++;
-			float dt = Time.timeScale / (Application.targetFrameRate > 0 ? Application.targetFrameRate : 30);
+			float real = 1f / (Application.targetFrameRate > 0 ? Application.targetFrameRate : 30), dt = real * Time.timeScale;
 			Time.frameDelta = dt;
 			Time.now += dt;
-			Time.realtimeSinceStartup += dt / (Time.timeScale > 0 ? Time.timeScale : 1) + (Time.timeScale > 0 ? 0 : 1f / 30);
+			Time.realtimeSinceStartup += real;
 			StartAll();
 			fixedAcc += dt;
 			while (fixedAcc >= Time.fixedDeltaTime - 1e-6f)
