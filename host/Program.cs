@@ -97,7 +97,7 @@ public static class Host
 		var root = Scene.root.transform;
 		Console.WriteLine("screens: " + string.Join(", ", Enumerable.Range(0, root.childCount).Select(root.GetChild).Where(t => t.gameObject.activeSelf).Select(t => t.name)));
 		foreach (var text in Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<Text>()).Where(t => t.enabled && !string.IsNullOrEmpty(t.text)))
-			Console.WriteLine($"  {text.gameObject.name}: {text.text.Replace("\n", " / ")}");
+			Console.WriteLine($"  {text.gameObject.name}: {text.text.Replace("\n", " / ")}" + (text.color == Color.gray ? " (greyed)" : ""));
 		if (InputField.focused != null && InputField.focused.isActiveAndEnabled)
 			Console.WriteLine($"input {InputField.focused.gameObject.name}: {InputField.focused.text}" + (InputField.focused.readOnly ? " (read-only)" : ""));
 		var player = GameController.getInstance.player;
