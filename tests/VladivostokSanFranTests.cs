@@ -78,6 +78,7 @@ public class VladivostokSanFranTests
 		Assert.Contains("start phase3", log);
 		log += Session.Run("wait 3", "screen");
 		Assert.Contains("Achievment 'ach_classic' unlocked!\nAchievment 'ach_boxer' unlocked!", log);
+		Assert.Contains("revolver_shot", log);
 		Assert.Equal("pose_boss_heli_03", Boss.helicopter.CurrentSprite.name);
 		Assert.False(Boss.helicopter.gameObject.activeSelf || Boss.bossDestroyAnimator.gameObject.activeSelf);
 		float x = Game.player.transform.position.x;
