@@ -153,9 +153,7 @@ namespace UnityEngine
 		internal bool done;
 	}
 
-	public class YieldInstruction { }
-
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
@@ -191,22 +189,7 @@ namespace UnityEngine
 			return c;
 		}
 
-		public void StopCoroutine(Coroutine c)
-		{
-			if (c == null) return;
-			c.done = true;
-			coroutines.Remove(c);
-		}
-
-		public void StopAllCoroutines()
-		{
-			foreach (var c in coroutines) c.done = true;
-			coroutines.Clear();
-		}
-
 		public void Invoke(string method, float time) => invokes.Add((method, Time.time + time));
-		public void CancelInvoke() => invokes.Clear();
-		public bool IsInvoking(string method) => invokes.Any(i => i.method == method);
 	}
 
 	public class Transform : Component, IEnumerable
@@ -259,12 +242,6 @@ namespace UnityEngine
 			set => localRotation = Quaternion.Euler(value);
 		}
 
-		public Vector3 eulerAngles
-		{
-			get => rotation.eulerAngles;
-			set => rotation = Quaternion.Euler(value);
-		}
-
 		public Vector3 lossyScale => parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale);
 
 		public Vector3 TransformPoint(Vector3 p)
@@ -302,9 +279,6 @@ namespace UnityEngine
 	{
 		public HeaderAttribute(string header) { }
 	}
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public class SerializeField : Attribute { }
 
 	[AttributeUsage(AttributeTargets.Class)]
 	public class AddComponentMenu : Attribute

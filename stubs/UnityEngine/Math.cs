@@ -34,16 +34,10 @@ namespace UnityEngine
 		public static Vector3 up => new Vector3(0, 1, 0);
 		public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
 		public Vector3 normalized => magnitude > 1e-5f ? this / magnitude : zero;
-		public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
 		{
 			t = Mathf.Clamp01(t);
 			return a + (b - a) * t;
-		}
-		public static Vector3 MoveTowards(Vector3 a, Vector3 b, float d)
-		{
-			Vector3 v = b - a;
-			return v.magnitude <= d ? b : a + v.normalized * d;
 		}
 		public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
@@ -64,7 +58,7 @@ namespace UnityEngine
 		internal float angle;
 		internal Quaternion(bool flip, float angle) { this.flip = flip; this.angle = Mathf.Repeat(angle, 360); }
 		public static Quaternion identity => new Quaternion(false, 0);
-		public static Quaternion Euler(Vector3 e) => new Quaternion(Mathf.Abs(Mathf.Repeat(e.y, 360) - 180) < 90, e.z);
+		public static Quaternion Euler(Vector3 e) => new Quaternion(Math.Abs(Mathf.Repeat(e.y, 360) - 180) < 90, e.z);
 		public Vector3 eulerAngles => new Vector3(0, flip ? 180 : 0, angle);
 		public static Quaternion operator *(Quaternion a, Quaternion b) =>
 			new Quaternion(a.flip ^ b.flip, b.flip ? b.angle - a.angle : a.angle + b.angle);
@@ -84,8 +78,6 @@ namespace UnityEngine
 		public static Color white => new Color(1, 1, 1);
 		public static Color black => new Color(0, 0, 0);
 		public static Color gray => new Color(0.5f, 0.5f, 0.5f);
-		public static Color red => new Color(1, 0, 0);
-		public static Color clear => new Color(0, 0, 0, 0);
 		public static Color Lerp(Color x, Color y, float t)
 		{
 			t = Mathf.Clamp01(t);
@@ -110,24 +102,16 @@ namespace UnityEngine
 	{
 		public Vector2 position, size;
 		public Rect(Vector2 position, Vector2 size) { this.position = position; this.size = size; }
-		public Rect(float x, float y, float w, float h) { position = new Vector2(x, y); size = new Vector2(w, h); }
 	}
 
 	public static class Mathf
 	{
 		public const float Deg2Rad = (float)(Math.PI / 180), Rad2Deg = (float)(180 / Math.PI);
 		public static float Min(float a, float b) => a < b ? a : b;
-		public static float Max(float a, float b) => a > b ? a : b;
-		public static float Abs(float a) => Math.Abs(a);
-		public static float Sign(float a) => a >= 0 ? 1 : -1;
 		public static float Clamp(float v, float lo, float hi) => v < lo ? lo : v > hi ? hi : v;
-		public static int Clamp(int v, int lo, int hi) => v < lo ? lo : v > hi ? hi : v;
 		public static float Clamp01(float v) => Clamp(v, 0, 1);
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 		public static float Repeat(float t, float length) => t - (float)Math.Floor(t / length) * length;
-		public static int RoundToInt(float f) => (int)Math.Round(f);
-		public static float Sin(float f) => (float)Math.Sin(f);
-		public static float Cos(float f) => (float)Math.Cos(f);
 		public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
 	}
 
@@ -137,6 +121,5 @@ namespace UnityEngine
 		public static System.Random generator = new System.Random(1);
 		public static int Range(int min, int max) => max <= min ? min : generator.Next(min, max);
 		public static float Range(float min, float max) => min + (float)generator.NextDouble() * (max - min);
-		public static float value => (float)generator.NextDouble();
 	}
 }
