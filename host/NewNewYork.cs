@@ -24,10 +24,6 @@ public static partial class Scene
 		Floor(river.transform, -9.5f, 9.5f);
 		var screens = new GameObject[3];
 		for (int i = 0; i < 3; i++) screens[i] = Go("river screen " + (i + 1), river.transform, active: i == 0);
-		var shit = Go("shit", screens[1].transform, 3, 0.2f);
-		Add<Rigidbody2D>(shit);
-		Box(shit, 0.4f, 0.4f);
-		Add<Shit>(shit);
 		var pile = Animated(Zone("pile", screens[2].transform, 6, 2, "PickGame").gameObject, "shit_pile", "shit_pile_empty");
 		gc.radioactiveRiver = Add<RadioactiveRiver>(river, rr => { rr.screens = screens; rr.leftSide = -8.8f; rr.rightSide = 8.8f; rr.pile = pile; });
 	}
