@@ -24,6 +24,7 @@ public static class Host
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Engine.quit = false;
 		UnityEngine.Random.generator = new System.Random(1);
+		PlayerPrefs.Reload();
 		Engine.RegisterScene(0, Scene.Build);
 		Engine.LoadScene(0);
 		Frames(1);

@@ -90,7 +90,6 @@ public static partial class Scene
 	{
 		LayerMask.layers["Ground"] = Ground;
 		LayerMask.layers["Enemy"] = Enemy;
-		PlayerPrefs.Reload();
 		setters = new List<TextSetter>();
 		root = new GameObject("scene");
 		root.SetActive(false);

@@ -88,6 +88,10 @@ public class StartTests
 		log = Session.Again("click Continue", "wait 1.5", "screen");
 		Assert.Contains("chapter: Chapter 3", log);
 		Assert.Equal(CheckPoint.bar1, Session.Game.checkPoint);
+		Session.Game.checkPoint = CheckPoint.mitino;
+		Session.Game.RIP(Session.Game.barLevel.gameObject, "rip_usual");
+		log = Session.Run("wait 3", "press Space", "click Continue", "wait 1.5", "screen");
+		Assert.Contains("chapter: Chapter 5", log);
 	}
 
 	[Fact]
