@@ -407,7 +407,7 @@ public class Dialogue : MonoBehaviour
                 }
             case SpeechAction.rip_bar_gorilka:
                 {
-                    GameController.getInstance.RIP(GameController.getInstance.tutorial.gameObject, "rip_bar_gorilka");
+                    GameController.getInstance.RIP(GameController.getInstance.barLevel.gameObject, "rip_bar_gorilka");
                     isDialogueActive = false;
                     break;
                 }
@@ -432,12 +432,12 @@ public class Dialogue : MonoBehaviour
 
                 break;
             case SpeechAction.rip_barmen_bio:
-                GameController.getInstance.RIP(GameController.getInstance.tutorial.gameObject, "rip_barmen_bio");
+                GameController.getInstance.RIP(GameController.getInstance.barLevel.gameObject, "rip_barmen_bio");
                 isDialogueActive = false;
 
                 break;
             case SpeechAction.rip_barmen_mamka:
-                GameController.getInstance.RIP(GameController.getInstance.tutorial.gameObject, "rip_barmen_mamka");
+                GameController.getInstance.RIP(GameController.getInstance.barLevel.gameObject, "rip_barmen_mamka");
                 isDialogueActive = false;
 
                 break;

@@ -536,7 +536,7 @@ public class GameController: MonoBehaviour {
 		SetPlayer(barLevel.transform, -1);
 		SetCompanion(barLevel.transform, 0);
 
-		mitinoMark.SetActive(false);
+		newNewYorkMark.SetActive(false);
 		skolkovoMark.SetActive(true);
 
 		checkPoint = CheckPoint.bar3;

@@ -45,6 +45,10 @@ public class MitinoPrisonTests
 		Assert.Equal(Game.barLevel.transform, Game.companion.transform.parent);
 		Assert.False(Game.mitinoMark.activeSelf);
 		Assert.True(Game.newNewYorkMark.activeSelf);
+		Game.StartRoadToBarFromNNY();
+		Session.Run("hold A 18");
+		Assert.Equal(253, Game.dialogue.npcSpeech.id);
+		Assert.True(Game.skolkovoMark.activeSelf && !Game.newNewYorkMark.activeSelf);
 		foreach (var (prefix, line) in new[] { ("trap", 179), ("asian", 181) })
 		{
 			Session.From("bar2", prefix, "wait 10");

@@ -55,6 +55,7 @@ public class RunBarMapTests
 		var log = Bar(answers, "screen");
 		Assert.Contains("music: " + rip, log);
 		Assert.True(Game.ripScreen.gameObject.activeSelf);
+		Assert.False(Game.barLevel.gameObject.activeSelf);
 	}
 
 	[Fact]
