@@ -362,6 +362,7 @@ public class BossFightHelicopter : MonoBehaviour {
 
 		for (int i = 0; i < averageCracks.Length; i++) {
             if (GameController.getInstance.paused) {
+                i--;
                 yield return 0;
                 continue;
             }
@@ -376,6 +377,7 @@ public class BossFightHelicopter : MonoBehaviour {
 
 		for (int i = 0; i < hardCracks.Length; i++) {
             if (GameController.getInstance.paused) {
+                i--;
                 yield return 0;
                 continue;
             }
@@ -413,6 +415,7 @@ public class BossFightHelicopter : MonoBehaviour {
 		canBeDamaged = false;
 		for (int i = 0; i < explosions.Length; i++) {
             if (GameController.getInstance.paused) {
+                i--;
                 yield return 0;
                 continue;
             }
@@ -422,7 +425,7 @@ public class BossFightHelicopter : MonoBehaviour {
 				AudioControl.getInstance.PlaySound("explosion");
 			}
 			else {
-				AudioControl.getInstance.PlaySound("explosion");
+				AudioControl.getInstance.PlaySound("explosion2");
 			}
 
 			yield return new WaitForSeconds(0.1f);
@@ -450,6 +453,9 @@ public class BossFightHelicopter : MonoBehaviour {
 	}
 
 	public void ApplyDamage() {
+		if (!canBeDamaged) {
+			return;
+		}
 		health -= 1;
 
 		int index = Random.Range(0, explosions.Length);

@@ -120,11 +120,8 @@ public enum RoadPosition
 }
 
 /// <summary>
-/// Explicit values reset the numbering: rip_barmen_mamka is 50, rip_securitron 42 and the following
-/// members count up from there, so rip_scientist to first_wlg_speech take 43 to 50 and duplicate
-/// earlier values. zanuda_complete is 53 like setupov_complete, and faker_complete and
-/// dread_complete are 54 and 55. Members that share a value cannot be told apart in a switch or a
-/// cast.
+/// rip_barmen_mamka is 50 and the members after it count up from there, so no two members share a
+/// value.
 /// </summary>
 public enum SpeechAction
 {
@@ -171,7 +168,7 @@ public enum SpeechAction
     rip_barmen_bio,
     rip_barmen_sousage,
     rip_barmen_mamka = 50,
-    rip_securitron = 42,
+    rip_securitron,
     rip_scientist,
     sousage_game,
     rip_sousage,
@@ -183,7 +180,7 @@ public enum SpeechAction
     rip_wlg,
     setupov_complete,
     rip_zanuda,
-    zanuda_complete = 53,
+    zanuda_complete,
     faker_complete,
     dread_complete
 }

@@ -127,9 +127,9 @@ public class GameController: MonoBehaviour {
 
 	public void CompleteCharacterGeneration(){
 		characterGenerator.gameObject.SetActive (false);
-		// The fade runs as a coroutine, so the checkpoint reset and save below happen before
-		// StartNuke is invoked.
-		InvokeWithBetweenScreens ("StartNuke", string.Empty);
+		// The character generator's fade is black now; the nuclear screen runs as a coroutine, so
+		// the checkpoint reset and save below happen before chapter 1 starts.
+		StartNuke ();
         checkPoint = CheckPoint.none;
 		companionPrefix = string.Empty;
 
@@ -935,6 +935,7 @@ public class GameController: MonoBehaviour {
 		{
 			// Int Range leaves out 285, so this picks line 282, 283 or 284.
 			dialogue.StartDialogue(UnityEngine.Random.Range(282,285));
+			bogdanFirestSpeech = true;
 		}
 		else
 		{

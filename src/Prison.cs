@@ -35,7 +35,7 @@ public class Prison : MonoBehaviour
 
     void Update()
     {
-        if (GameController.getInstance.dialogue.isDialogueActive || GameController.getInstance.paused || GameController.getInstance.isBetweenScreens)
+        if ((GameController.getInstance.dialogue.isDialogueActive && thug.health > 0) || GameController.getInstance.paused || GameController.getInstance.isBetweenScreens)
         {
             return;
         }

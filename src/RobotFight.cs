@@ -178,13 +178,13 @@ public class RobotFight : MonoBehaviour
     }
 
     /// <summary>
-    /// Damage that lands after health is already at or below zero starts Death again.
+    /// Only the hit that takes health to zero or below starts Death.
     /// </summary>
     public void ApplyDamage(int damage)
     {
         health -= damage;
 
-        if (health <= 0)
+        if (health <= 0 && health + damage > 0)
             StartCoroutine(Death());
         else
             StartCoroutine(HitReaction());

@@ -5,7 +5,7 @@ public class TutorialItem : MonoBehaviour
     private bool playerEntered;
 
 	/// <summary>
-	/// Only the player arms the item; OnTriggerExit2D clears the flag for any collider leaving.
+	/// Only the player arms the item; only the player leaving clears it.
 	/// </summary>
 	void OnTriggerEnter2D(Collider2D coll)
     {
@@ -16,6 +16,8 @@ public class TutorialItem : MonoBehaviour
 
 	void OnTriggerExit2D(Collider2D coll)
 	{
+		if (coll.tag != "Player")
+			return;
 		playerEntered = false;
 	}
 

@@ -70,6 +70,8 @@ public class ZoneEntering : MonoBehaviour
 
     void OnTriggerExit2D(Collider2D coll)
     {
+        if (coll.tag != "Player")
+            return;
         playerEntered = false;
     }
 

@@ -14,7 +14,12 @@ public class MitinoPrisonTests
 	[Fact]
 	public void MitinoThePoliceThePrisonWaitedOutAndTheRoadBackToTheBar()
 	{
-		var log = Session.From("mitino", "kate", new[] { "screen", "hold D 2", "press E", "wait 4" }.Concat(ToThug)
+		var log = Session.From("mitino", "kate", "screen", "hold D 2");
+		// The companion passing through the police zone leaves the player in it.
+		Game.companion.transform.position = Game.player.transform.position;
+		Session.Run("wait 0.1");
+		Game.companion.transform.position = new Vector3(0, 0, 0);
+		log += Session.Run(new[] { "wait 0.1", "press E", "wait 4" }.Concat(ToThug)
 			.Concat(new[] { "wait 110", "screen", "hold A 4.5", "press E", "wait 3" }).ToArray());
 		Assert.Contains("music: RADIOACTIVE RIVER", log);
 		Assert.Contains("text: Policeman / You're under arrest. Anything to say?", log);
@@ -91,11 +96,11 @@ public class MitinoPrisonTests
 		var asked = new List<int>();
 		foreach (var right in new[] { true, false, true })
 		{
-			for (int i = 0; i < 20 && Game.dialogue.inputField.readOnly; i++) Session.Run("wait 0.5");
+			for (int i = 0; i < 40 && (Game.dialogue.inputField.readOnly || Game.dialogue.npcSpeech.id > 121); i++) Session.Run("wait 0.5");
 			int id = Game.dialogue.npcSpeech.id;
 			asked.Add(id);
 			log = Session.Run("type " + ((id == 120) == right ? "4" : "6"), "press Return", "wait 3");
-			if (asked.Count < 3) Assert.True(Game.prison.gameObject.activeSelf);
+			if (asked.Count < 3) Assert.True(Game.prison.gameObject.activeSelf && Game.dialogue.npcSpeech.id > 121);
 		}
 		Assert.All(asked, id => Assert.Contains(id, new[] { 120, 121 }));
 		Assert.Equal(2, Game.prison.rightAnswers);

@@ -28,10 +28,11 @@ public class StartTests
 		Assert.Equal(Color.gray, generator.yesButton.color);
 		Assert.Equal(36, generator.skills.Count);
 		Assert.All(generator.skills, s => Assert.InRange(s.skill, 20, 34));
-		log = Session.Fresh("click New game", "click biography", "type " + Bio, "click Done", "wait 4", "screen", "wait 3", "screen", "wait 4", "screen");
+		log = Session.Fresh("click New game", "click biography", "type " + Bio, "click Done", "wait 4", "screen", "wait 3", "screen", "press Escape", "wait 4", "screen");
 		Assert.Contains("screens: GameController, SteamManager, nuclear", log);
 		Assert.Contains("chapter: Chapter 1. Briefing", log);
 		Assert.Contains("text: Commander / Soldier, ready for the briefing?", log);
+		Assert.False(Session.Game.paused);
 		Assert.Equal(Bio, Session.Game.biography);
 		Assert.Contains("cursor: game cursor", log);
 	}

@@ -100,6 +100,7 @@ public class VladivostokSanFranTests
 		Boss.health = 67;
 		Boss.helicopter.SendMessage("ApplyDamage", 1f);
 		Assert.Equal("pose_boss_heli_02", Boss.helicopter.CurrentSprite.name);
+		Session.Run("wait 2");
 		Boss.health = 34;
 		Boss.helicopter.SendMessage("ApplyDamage", 1f);
 		Assert.Equal("pose_boss_heli_03", Boss.helicopter.CurrentSprite.name);
