@@ -9,7 +9,7 @@ public class Bullet : MonoBehaviour {
 	float timer;
 
 	void Awake() {
-		// Five seconds from Awake; the field is never checked in the code shown here, so bullets
+		// Five seconds from Awake; the field is never checked, so bullets
 		// leave only by a hit or by going past x = 12 or -12.
 		timer = Time.time + 5;
 	}

@@ -30,8 +30,6 @@ public class CharacterGenerator : MonoBehaviour {
 	void Start () 
     {
 
-        RectTransform mainTransform     = GetComponent<RectTransform>();
-
         int skillCount = 0;
 
         string locString = string.Empty;

@@ -116,7 +116,7 @@ public class CompanionController : MonoBehaviour {
 		if (hit.collider != null) {
 			AudioControl.getInstance.PlaySound(fireSound);
 			
-			GameObject bullet = (GameObject)Instantiate(bulletPrefab);
+			GameObject bullet = Instantiate(bulletPrefab);
 			bullet.transform.position = gun.position;
 			bullet.transform.right = gun.right;
 			bullet.transform.localScale = Vector3.one;

@@ -133,7 +133,7 @@ public class Dialogue : MonoBehaviour
     /// </summary>
     void InstantiateNPCSpech()
     {
-        GameObject obj = (GameObject)Instantiate(npcMessagePrefab);
+        GameObject obj = Instantiate(npcMessagePrefab);
         speechRect = obj.GetComponent<RectTransform>();
         speechRect.SetParent(contentParent.transform);
         speechRect.anchoredPosition = new Vector2(0, bottomPoint - 50);
@@ -149,7 +149,7 @@ public class Dialogue : MonoBehaviour
 
     void InstantiatePlayerSpeech(string inputText)
     {
-        GameObject obj              = (GameObject)Instantiate(playerMessagePrefab);
+        GameObject obj              = Instantiate(playerMessagePrefab);
         speechRect                  = obj.GetComponent<RectTransform>();
         speechRect.SetParent(contentParent.transform);
         speechRect.anchoredPosition = new Vector2(0, bottomPoint-50);
@@ -227,7 +227,7 @@ public class Dialogue : MonoBehaviour
             case SpeechAction.rip_screen_bar_merchant:
                 {
                     gameObject.SetActive(false);
-                    GameController.getInstance.RIP(GameController.getInstance.barLevel.gameObject.gameObject, "rip_merchant");
+                    GameController.getInstance.RIP(GameController.getInstance.barLevel.gameObject, "rip_merchant");
                     break;
                 }
             case SpeechAction.start_dialogue_asian:
@@ -568,9 +568,7 @@ public class Dialogue : MonoBehaviour
     {
 
         string tempText = text;
-        string loc      = string.Empty;
-
-        loc = GameController.getInstance.GetLocString(avatar_key);
+        string loc      = GameController.getInstance.GetLocString(avatar_key);
 
         print(loc);
 

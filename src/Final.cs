@@ -17,7 +17,7 @@ public class Final : MonoBehaviour
     public GameObject authors;
     public int textIndex;
     public float timePerChar;
-    bool isTaping;
+    bool isTyping;
 
     public string[] textCodes;
     public Sprite[] screens;
@@ -35,7 +35,7 @@ public class Final : MonoBehaviour
     {
         if(Input.GetMouseButtonDown(0) || Input.GetKeyDown(KeyCode.Space) || Input.GetKeyDown(KeyCode.Return))
         {
-            if(!isTaping)
+            if(!isTyping)
             {
                 // textIndex was already advanced at the end of SlowText, so reaching Length means
                 // every caption has been shown.
@@ -61,7 +61,7 @@ public class Final : MonoBehaviour
         messageText.text    = string.Empty;
         captionText.text    = GameController.getInstance.GetLocString(textCodes[textIndex] + "_label");
 
-        isTaping            = true;
+        isTyping            = true;
 
         string text         = GameController.getInstance.GetLocString(textCodes[textIndex]);
 
@@ -82,7 +82,7 @@ public class Final : MonoBehaviour
 
         textIndex++;
 
-        isTaping = false;
+        isTyping = false;
 
 
     }

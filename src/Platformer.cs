@@ -44,7 +44,7 @@ public class Platformer : MonoBehaviour
         lastLevel = index;
         // Index must be inside platformerLevels; the level is a fresh copy of the prefab, so no
         // state carries over from a previous run.
-        currLevel = (GameObject)Instantiate(platformerLevels[index]);
+        currLevel = Instantiate(platformerLevels[index]);
         currLevel.transform.parent = transform;
         currLevel.transform.position = startPoint.position;
         // Searches inactive children too, because the copy may have its player disabled until the

@@ -361,7 +361,7 @@ public class PlayerController : MonoBehaviour
         }
         string sound = gunParams[gunIndex].fireSound;
         AudioControl.getInstance.PlaySound(sound);
-        GameObject obj = (GameObject)Instantiate(gunParams[gunIndex].bulletPrefab);
+        GameObject obj = Instantiate(gunParams[gunIndex].bulletPrefab);
         obj.transform.position = gunParams[gunIndex].gunFirePoint.position;
         obj.transform.right = gunParams[gunIndex].gunFirePoint.right;
         obj.transform.localScale = Vector3.one;

@@ -22,7 +22,7 @@ public class Shooting : MonoBehaviour
         bulletsPool = new GameObject[25];
         for (int n = 0; n < bulletsPool.Length; n++)
         {
-            var obj = (GameObject)Instantiate(bulletPrefab);
+            var obj = Instantiate(bulletPrefab);
             obj.transform.parent = transform;
             obj.SetActive(false);
             bulletsPool[n] = obj;

@@ -23,7 +23,7 @@ public class ShootingEnemy : MonoBehaviour
         if (timer < Time.time)
         {
             timer = fireRate + Time.time;
-            var projectile = (GameObject)Instantiate(projectilePrefab);
+            var projectile = Instantiate(projectilePrefab);
             projectile.transform.rotation = gun.rotation;
             projectile.transform.position = gun.position;
             projectile.transform.localScale = Vector3.one;

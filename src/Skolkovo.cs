@@ -28,8 +28,8 @@ public class Skolkovo : MonoBehaviour
 
     List<RoadPart> roadPartsPool = new List<RoadPart>();
 
-    float startX = 0.7f;
-    float finX = 0.7f;
+    float startY = 0.7f;
+    float finY = 0.7f;
 
     float nextPartPos;
     float turnStartTimer;
@@ -102,7 +102,7 @@ public class Skolkovo : MonoBehaviour
     {
         for (int i = 0; i < 5; i++)
         {
-            GameObject part = (GameObject)Instantiate(roadPartPrefab);
+            GameObject part = Instantiate(roadPartPrefab);
             // Starts every part left of the -20 recycle line, so the first ReplaceParts call lays
             // them out from nextPartPos.
             part.transform.position = new Vector3(-20f, 0f, 0f);
@@ -121,7 +121,7 @@ public class Skolkovo : MonoBehaviour
         float x = 0f;
         for (int i = 0; i < 150; i++)
         {
-            GameObject roadObject = (GameObject)Instantiate(roadObjectPrefab);
+            GameObject roadObject = Instantiate(roadObjectPrefab);
             int rnd = Random.Range(1, 6);
             if (rnd == 1)
             {
@@ -233,8 +233,8 @@ public class Skolkovo : MonoBehaviour
 
     void MovePlayer(int dir)
     {
-        startX = player.transform.position.y;
-        finX = player.transform.position.y + 1.8f * dir;
+        startY = player.transform.position.y;
+        finY = player.transform.position.y + 1.8f * dir;
         turnStartTimer = Time.time;
     }
 

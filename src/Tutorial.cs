@@ -27,8 +27,8 @@ public class Tutorial : MonoBehaviour
     private int dir = 1;
     private static Tutorial _instance;
     /// <summary>
-    /// Nothing shown assigns _instance, so this stays null unless set elsewhere; callers here reach
-    /// the tutorial through GameController instead.
+    /// Nothing assigns _instance, so this stays null; callers reach the tutorial through
+    /// GameController instead.
     /// </summary>
     public static Tutorial getInstance { get { return _instance; } }
     private Tutorial() { }

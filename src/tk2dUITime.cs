@@ -2,7 +2,7 @@ using UnityEngine;
 
 public static class tk2dUITime
 {
-	private static float _deltaTime = 0.016666668f;
+	private static float _deltaTime = 1f / 60f;
 
 	private static double lastRealTime = 0.0;
 
