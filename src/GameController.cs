@@ -127,8 +127,8 @@ public class GameController: MonoBehaviour {
 
 	public void CompleteCharacterGeneration(){
 		characterGenerator.gameObject.SetActive (false);
-		// The character generator's fade is black now; the nuclear screen runs as a coroutine, so
-		// the checkpoint reset and save below happen before chapter 1 starts.
+		// This runs while the character generator's fade is black; the nuclear screen runs as a
+		// coroutine, so the checkpoint reset and save below happen before chapter 1 starts.
 		StartNuke ();
         checkPoint = CheckPoint.none;
 		companionPrefix = string.Empty;
